@@ -15,6 +15,10 @@ namespace DCWlanWrap
         /// same value to recognise it.
         /// </summary>
         private const int WM_DEVICE_RUN = 2040;
+        private const int WM_DEVICE_FOUND = 2041;
+        private const int WM_DEVICE_PROPERTY = 2042;
+        private const int WM_DEVICE_SERVERIP = 2043;
+        private const int WM_DEVICE_CONNECT_REQUEST = 2044;
         /// <summary>
         /// Connect method codes shared with the native caller: 2 means this side generates and
         /// shows a PIN, 3 means the peer's PIN is supplied, 4 means push-button. Any other value
@@ -111,7 +115,8 @@ namespace DCWlanWrap
         }
 
         /// <summary>
-        /// Fetches the host's device list into a local only; the result is not returned or stored.
+        /// Stores the host's device list in P2PNeighbors; it is left as it was when no host interface
+        /// is attached.
         /// </summary>
         public void GetNeighborList()
         {
@@ -120,6 +125,7 @@ namespace DCWlanWrap
             if (_hostInterface != null)
             {
                 t_list = _hostInterface.GetDeviceList();
+                this.P2PNeighbors = new ReadOnlyObservableCollection<DCDevice>(new ObservableCollection<DCDevice>(t_list));
             }
         }
 
@@ -645,8 +651,8 @@ namespace DCWlanWrap
         }
 
         /// <summary>
-        /// bRet is never set to true, so this always returns false. Exceptions are swallowed, so a
-        /// thrown failure looks the same as a success.
+        /// Returns true once the P2P interface is set. Exceptions are swallowed, so a thrown failure
+        /// returns false.
         /// </summary>
         private bool EnableP2PMode(bool enable)
         {
@@ -683,6 +689,7 @@ namespace DCWlanWrap
                     {
                         _currentP2PConfiguration = profile.p2pSettings;
                         _hostInterface = _wlanInterface.hostInterface;
+                        bRet = true;
                     }
                     else
                     {

@@ -1,0 +1,11 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace DCWlanWrap
+{
+    internal static class Module1
+    {
+        [DllImport("user32.dll")]
+        public static extern IntPtr PostMessageW(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
+    }
+}
