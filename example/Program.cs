@@ -6,14 +6,13 @@ using System.Net;
 using System.Runtime.InteropServices;
 using DCWlanWrap;
 using Pritebex.DCWlan;
-using User32Stub;
-using WpaSupplicantStub;
+using Stubs;
 
 unsafe
 {
     const string Commands = "commands: run, discover, stop, peers, devices, connect <name> <method> [pin], connectaddr <address> <method> [pin], pin, cleanpin, disconnect, neighbors, profile, subnet <a.b.c.d>, intent <n>, config, unplug, plug, shutdown, quit";
     IntPtr hwnd = (IntPtr)1;
-    WpaSupplicantStub.WpaSupplicantStub radio = new WpaSupplicantStub.WpaSupplicantStub(args[0]);
+    WpaSupplicantStub radio = new WpaSupplicantStub(args[0]);
     DCWlanVInterface.wpaAdapterFactory = () => radio;
     DCWlanVInterface.wpaCtlMsgFactory = () => radio;
     DCWlanUtility utility = new DCWlanUtility();

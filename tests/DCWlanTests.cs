@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using Pritebex.DCWlan;
+using Stubs;
 using Xunit;
 
 namespace DCWlan.Tests
@@ -11,7 +12,7 @@ namespace DCWlan.Tests
     /// </summary>
     public class DCWlanTests
     {
-        private WpaSupplicantStub.WpaSupplicantStub _radio;
+        private WpaSupplicantStub _radio;
         private DCWlanVInterface _wlan;
         private DCP2PVInterface _p2p;
         private List<DCEventArgs> _events = new List<DCEventArgs>();

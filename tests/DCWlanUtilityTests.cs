@@ -4,7 +4,7 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using DCWlanWrap;
 using Pritebex.DCWlan;
-using User32Stub;
+using Stubs;
 using Xunit;
 
 namespace DCWlan.Tests
@@ -16,7 +16,7 @@ namespace DCWlan.Tests
     public class DCWlanUtilityTests : IDisposable
     {
         private static int _lastWindow = 100;
-        private WpaSupplicantStub.WpaSupplicantStub _radio;
+        private WpaSupplicantStub _radio;
         private DCWlanUtility _utility;
         private IntPtr _hwnd = (IntPtr)(++_lastWindow);
         private List<DCEventArgs> _events = new List<DCEventArgs>();

@@ -1,4 +1,5 @@
 using Pritebex.DCWlan;
+using Stubs;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -10,9 +11,9 @@ namespace DCWlan.Tests
     /// </summary>
     internal static class Radio
     {
-        public static WpaSupplicantStub.WpaSupplicantStub PlugIn()
+        public static WpaSupplicantStub PlugIn()
         {
-            WpaSupplicantStub.WpaSupplicantStub radio = new WpaSupplicantStub.WpaSupplicantStub("peers.txt");
+            WpaSupplicantStub radio = new WpaSupplicantStub("peers.txt");
             DCWlanVInterface.wpaAdapterFactory = () => radio;
             DCWlanVInterface.wpaCtlMsgFactory = () => radio;
             return radio;

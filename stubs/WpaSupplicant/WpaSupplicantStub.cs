@@ -11,7 +11,7 @@ using System.Net.NetworkInformation;
 using System.Text.RegularExpressions;
 using DCWpaSupplicantLib;
 
-namespace WpaSupplicantStub
+namespace Stubs
 {
     public class WpaSupplicantStub : IWpaAdapter, DCWpaCtlMsg
     {

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
-namespace User32Stub
+namespace Stubs
 {
     public static class WindowMessages
     {
