@@ -21,7 +21,7 @@ namespace Pritebex.DCWlan
         public DCEventType  eventType;
         public string       description;
         /// <summary>
-        /// The DCP2PDevice, DCP2PConnectionRequest, DCDevice or DCAdapter the event is about, or null.
+        /// The DCP2PDevice, DCP2PConnectionRequest or DCDevice the event is about, or null.
         /// </summary>
         public object       eventObj;
     }
