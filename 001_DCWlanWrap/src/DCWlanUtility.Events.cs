@@ -38,6 +38,10 @@ namespace DCWlanWrap
                     // The host frees the address copy, as for the other messages.
                     IntPtr addPtr = Marshal.StringToCoTaskMemAnsi(r.device.Address.ToString());
                     IntPtr ret = Module1.PostMessageW(_hwnd, (uint)WM_DEVICE_CONNECT_REQUEST, addPtr, (IntPtr)GetConnectionIntFromReq(r));
+                    if (ret == IntPtr.Zero)
+                    {
+                        Marshal.FreeCoTaskMem(addPtr);
+                    }
                     break;
                 case DCEventType.DC_EVENT_HOST_STARTED:
                     RunDhcpServer(true);

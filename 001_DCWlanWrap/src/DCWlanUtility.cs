@@ -451,7 +451,7 @@ namespace DCWlanWrap
                     profile.autoConnect = false;
                     profile.networkType = DCNetworkType.DC_NETWORK_TYPE_HOSTED;
                     profile.hostapBand = DCAPWirelessBand.DC_AP_WIRELESS_band_a;
-                    profile.hostChannel = 1;
+                    profile.hostChannel = 36;
                     profile.hostpreamble = DCPreamble.DC_PREAMBLE_SHORT;
                     profile.hostBeaconInterval = 100;
                     profile.hostDTIM = 1;
@@ -619,6 +619,7 @@ namespace DCWlanWrap
             }
             if (_wlanInterface != null)
             {
+                _wlanInterface.ProcessEvent -= new DCEventHandler(AdapterEventHandler);
                 _wlanInterface.ProcessEvent += new DCEventHandler(AdapterEventHandler);
                 bInitAdapterSuccess = EnableP2PMode(true);
             }
@@ -651,8 +652,7 @@ namespace DCWlanWrap
         }
 
         /// <summary>
-        /// Returns true once the P2P interface is set. Exceptions are swallowed, so a thrown failure
-        /// returns false.
+        /// Returns true once the P2P interface is set. A thrown failure is traced and returns false.
         /// </summary>
         private bool EnableP2PMode(bool enable)
         {
@@ -669,7 +669,7 @@ namespace DCWlanWrap
                         profile.autoConnect = false;
                         profile.networkType = DCNetworkType.DC_NETWORK_TYPE_HOSTED;
                         profile.hostapBand = DCAPWirelessBand.DC_AP_WIRELESS_band_a;
-                        profile.hostChannel = 1;
+                        profile.hostChannel = 36;
                         profile.hostpreamble = DCPreamble.DC_PREAMBLE_SHORT;
                         profile.hostBeaconInterval = 100;
                         profile.hostDTIM = 1;
@@ -698,8 +698,9 @@ namespace DCWlanWrap
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                DisplayMessage("[WiFi Direct] Failed to EnableP2PMode : " + ex.Message);
             }
             return bRet;
         }
@@ -719,16 +720,24 @@ namespace DCWlanWrap
         private void OnDeivePropertyFound(uint msg, DCEventArgs e)
         {
             // The ANSI copy is allocated in COM task memory and its pointer is passed as wParam.
-            // The receiving window must free it with CoTaskMemFree. If the post fails, the memory
-            // is never freed.
+            // The receiving window must free it with CoTaskMemFree. If the post fails, it is freed
+            // here.
             IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(e.description);
             IntPtr ret = Module1.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+            if (ret == IntPtr.Zero)
+            {
+                Marshal.FreeCoTaskMem(Descptr);
+            }
         }
 
         private void OnDeviceServerIPFound(uint msg, DCEventArgs e)
         {
             IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(e.description);
             IntPtr ret = Module1.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+            if (ret == IntPtr.Zero)
+            {
+                Marshal.FreeCoTaskMem(Descptr);
+            }
         }
 
         private void OnP2PDeviceDiscovered(uint msg, DCEventArgs e)
@@ -742,6 +751,10 @@ namespace DCWlanWrap
                 desc = "name : "+ peer.name + "; add : " + peer.Address.ToString() + "; is Go : " + peer.isNetworkHost;
                 IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(desc);
                 IntPtr ret = Module1.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+                if (ret == IntPtr.Zero)
+                {
+                    Marshal.FreeCoTaskMem(Descptr);
+                }
             }
         }
 
