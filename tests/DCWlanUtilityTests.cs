@@ -64,7 +64,7 @@ namespace DCWlan.Tests
         }
 
         [Fact]
-        public void DiscoveryPostsPeersAndListsThem()
+        public void DiscoveryPostsPeersAndRequestsAndListsThem()
         {
             _utility.Run();
             WindowMessages.Take(_hwnd);
@@ -75,19 +75,11 @@ namespace DCWlan.Tests
             Assert.Equal("msg 2041: name : Living Room TV; add : 021122334455; is Go : False", messages[0]);
             Assert.Equal("msg 2042: add : 021122334455; wfd_dev_info=0x00111c440032", messages[1]);
             Assert.Equal("msg 2041: name : Phone; add : 02AABBCCDD01; is Go : True", messages[2]);
+            Assert.Equal("msg 2044: 02AABBCCDD02 lParam=2", messages.Last());
             Assert.Equal(new[] { "Living Room TV", "Phone", "Printer" }, _utility.GetPeersList());
             P2PDevice[] devices = _utility.GetPeersDeviceList();
             Assert.Equal(new[] { "021122334455", "02AABBCCDD01", "02AABBCCDD02" }, devices.Select(d => d._devAddress));
             Assert.Equal("Living Room TV (Acme TV1 100)", devices[0]._description);
-        }
-
-        [Fact]
-        public void ConnectionRequestPostsAddressAndMethod()
-        {
-            _utility.Run();
-            _utility.StartDiscovery();
-
-            Assert.Equal("msg 2044: 02AABBCCDD02 lParam=2", WindowMessages.Take(_hwnd).Last());
         }
 
         [Fact]
