@@ -81,8 +81,7 @@ namespace DCWlanWrap
         {
             // Null until a connect with CONNECT_METHOD_USETHISPIN generates a PIN, and again after
             // CleanMyPin.
-            string tmp = _myPIN;
-            return tmp;
+            return _myPIN;
         }
 
         public void CleanMyPin()
@@ -98,7 +97,6 @@ namespace DCWlanWrap
             // Throws NullReferenceException if called before Run has enabled P2P mode, because
             // _p2pInf is still null.
             t_list = _p2pInf.GetPeerList();
-            dList = null;
             if (t_list != null)
             {
                 // The returned array holds only names, in the order of the peer list. An empty
@@ -121,7 +119,6 @@ namespace DCWlanWrap
         public void GetNeighborList()
         {
             DCDevice[] t_list = null;
-            t_list = null;
             if (_hostInterface != null)
             {
                 t_list = _hostInterface.GetDeviceList();
@@ -136,7 +133,6 @@ namespace DCWlanWrap
             // Like GetPeersList, this needs _p2pInf set by Run. Each peer is copied into a
             // P2PDevice so callers get plain strings instead of library objects.
             t_list = _p2pInf.GetPeerList();
-            dList = null;
             if (t_list != null)
             {
                 uint count=0;
@@ -174,9 +170,8 @@ namespace DCWlanWrap
         /// </summary>
         public bool Run()
         {
-            bool bRet = false;
-            bRet = InitAdapter();
-            IntPtr ret = Module1.PostMessageW(_hwnd, (uint)WM_DEVICE_RUN, IntPtr.Zero, IntPtr.Zero);
+            bool bRet = InitAdapter();
+            Module1.PostMessageW(_hwnd, WM_DEVICE_RUN, IntPtr.Zero, IntPtr.Zero);
             return bRet;
         }
 
@@ -248,11 +243,7 @@ namespace DCWlanWrap
             if (_adapterMngr != null)
             {
                 _adapterMngr.BroadcastEvent -= new DCEventHandler(AdapterManagerEventHandler);
-                IDisposable dcAdaptersManager = _adapterMngr;
-                if (dcAdaptersManager != null)
-                {
-                    dcAdaptersManager.Dispose();
-                }
+                _adapterMngr.Dispose();
                 _adapterMngr = null;
             }
             _mutx.ReleaseMutex();
@@ -265,8 +256,6 @@ namespace DCWlanWrap
         public bool Connect(DCP2PDevice device, string pin, int method)
         {
             bool bRet = false;
-            DCException ex = null;
-            bRet = false;
             if (_p2pInf != null)
             {
                 try
@@ -297,9 +286,8 @@ namespace DCWlanWrap
                         bRet = true;
                     }
                 }
-                catch (DCException e)
+                catch (DCException ex)
                 {
-                    ex = e;
                     Trace.WriteLine("Call to ConnectPeer failed Desc = "+ex.Message);
                 }
             }
@@ -320,8 +308,6 @@ namespace DCWlanWrap
             DCP2PDevice[] devList = null;
             bool bRet = false;
             add = new string(strAdd);
-            pin = null;
-            dev = null;
             devList = _p2pInf != null ? _p2pInf.GetPeerList() : null;
             if (_p2pInf != null && devList != null)
             {
@@ -356,8 +342,6 @@ namespace DCWlanWrap
             DCP2PDevice[] devList = null;
             string pin = null;
             bool bRet = false;
-            dev = null;
-            pin = null;
             devList = _p2pInf != null ? _p2pInf.GetPeerList() : null;
             if (_p2pInf != null && devList != null)
             {
@@ -405,7 +389,6 @@ namespace DCWlanWrap
         public bool SaveHostProfile(DCHostProfile profile)
         {
             bool bSatus = true;
-            Exception ex = null;
             if (_wlanInterface != null && profile != null)
             {
                 try
@@ -422,9 +405,8 @@ namespace DCWlanWrap
                 {
                     _wlanInterface.CreateProfile(profile);
                 }
-                catch (Exception e)
+                catch (Exception ex)
                 {
-                    ex = e;
                     Trace.WriteLine("Failed to create profile:" + ex.Message);
                     bSatus = false;
                 }
@@ -441,7 +423,6 @@ namespace DCWlanWrap
         public DCHostProfile LoadHostProfile()
         {
             DCHostProfile profile = null;
-            profile = null;
             if (_wlanInterface != null)
             {
                 profile = _wlanInterface.GetFirstHostProfile();
@@ -467,8 +448,7 @@ namespace DCWlanWrap
 
         public DCP2PConfig GetP2PConfig()
         {
-            DCP2PConfig config = _currentP2PConfiguration;
-            return config;
+            return _currentP2PConfiguration;
         }
 
         /// <summary>
@@ -488,8 +468,7 @@ namespace DCWlanWrap
         /// </summary>
         public void UpdateGroupIntent(int nval)
         {
-            DCP2PConfig config = null;
-            config = GetP2PConfig();
+            DCP2PConfig config = GetP2PConfig();
             if (config != null)
             {
                 config.devName = QueryComputerName();
@@ -508,15 +487,9 @@ namespace DCWlanWrap
             DCHostProfile profile = null;
             bool bStatus = false;
             string subStr = null;
-            System.Net.IPAddress subnet = null;                  
-            Exception e = null;
-            Exception subEx = null;
-            subnet = null;
-            subEx = null;
-            e = null;
-            bStatus = false;
+            System.Net.IPAddress subnet = null;
             profile = LoadHostProfile();
-            subStr = "" + b0 + "" + "." + "" + b1 + "" + "." + "" + b2 + "" + "." + "" + b3 + "";
+            subStr = b0 + "." + b1 + "." + b2 + "." + b3;
             subnet = System.Net.IPAddress.Parse(subStr);
             if (subnet != null && profile != null && _wlanInterface != null)
             {
@@ -528,8 +501,7 @@ namespace DCWlanWrap
                 }
                 catch (Exception ex)
                 {
-                    subEx = ex;
-                    Trace.WriteLine("delete profile failed : " + subEx.Message);
+                    Trace.WriteLine("delete profile failed : " + ex.Message);
                 }
                 profile.userType = DCProfileUserType.DC_PROFILE_USER_ALL;
                 try
@@ -540,8 +512,7 @@ namespace DCWlanWrap
                 }
                 catch (Exception ex)
                 {
-                    e = ex;
-                    Trace.WriteLine("create profile failed : " + e.Message);
+                    Trace.WriteLine("create profile failed : " + ex.Message);
                 }
             }
             return bStatus;
@@ -711,10 +682,9 @@ namespace DCWlanWrap
         /// </summary>
         private void RunDhcpServer(bool bRun)
         {
-            DCHostProfile profile = null;
-            profile = _wlanInterface.GetFirstHostProfile();
+            DCHostProfile profile = _wlanInterface.GetFirstHostProfile();
             profile.enableDHCP = bRun;
-            bool r = _hostInterface.ReconfigHostServices(profile, DCHostServiceType.DC_HOST_SERV_DHCP);
+            _hostInterface.ReconfigHostServices(profile, DCHostServiceType.DC_HOST_SERV_DHCP);
         }
 
         private void OnDeivePropertyFound(uint msg, DCEventArgs e)
@@ -742,9 +712,8 @@ namespace DCWlanWrap
 
         private void OnP2PDeviceDiscovered(uint msg, DCEventArgs e)
         {
-            DCP2PDevice peer = null;
+            DCP2PDevice peer = (DCP2PDevice)e.eventObj;
             string desc = null;
-            peer = (DCP2PDevice)e.eventObj;
             if (peer != null)
             {
                 // Text format sent to the window: "name : X; add : Y; is Go : True/False".
@@ -786,8 +755,7 @@ namespace DCWlanWrap
 
         protected void raise_P2PEventHandler(object value0, DCEventArgs value1)
         {
-            DCEventHandler e = null;
-            e = this.P2PEventHandler;
+            DCEventHandler e = this.P2PEventHandler;
             if (e != null)
             {
                 e(value0,value1);
