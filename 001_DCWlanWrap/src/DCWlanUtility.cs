@@ -539,15 +539,15 @@ namespace DCWlanWrap
             int localConnMethod = 0;
             if (r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_DEFAULT)
             {
-                localConnMethod = 4;
+                localConnMethod = CONNECT_METHOD_PBC;
             }
             else if (r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_MACHINEADDRESSPIN || r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_PINCODE || r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_PINCODEDISPLAY || r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_REGISTRAR)
             {
-                localConnMethod = 3;
+                localConnMethod = CONNECT_METHOD_USETHIERPIN;
             }
             else if (r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_X_PBC)
             {
-                localConnMethod = 2;
+                localConnMethod = CONNECT_METHOD_USETHISPIN;
             }
             return localConnMethod;
         }
