@@ -37,7 +37,7 @@ namespace DCWlanWrap
                     DisplayMessage("[WiFi Direct] Connection request : " + GetConnectionTypeFromReq(r));
                     // The host frees the address copy, as for the other messages.
                     IntPtr addPtr = Marshal.StringToCoTaskMemAnsi(r.device.Address.ToString());
-                    IntPtr ret = Module1.PostMessageW(_hwnd, WM_DEVICE_CONNECT_REQUEST, addPtr, (IntPtr)GetConnectionIntFromReq(r));
+                    IntPtr ret = NativeMethods.PostMessageW(_hwnd, WM_DEVICE_CONNECT_REQUEST, addPtr, (IntPtr)GetConnectionIntFromReq(r));
                     if (ret == IntPtr.Zero)
                     {
                         Marshal.FreeCoTaskMem(addPtr);

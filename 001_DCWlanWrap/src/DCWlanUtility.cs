@@ -171,7 +171,7 @@ namespace DCWlanWrap
         public bool Run()
         {
             bool bRet = InitAdapter();
-            Module1.PostMessageW(_hwnd, WM_DEVICE_RUN, IntPtr.Zero, IntPtr.Zero);
+            NativeMethods.PostMessageW(_hwnd, WM_DEVICE_RUN, IntPtr.Zero, IntPtr.Zero);
             return bRet;
         }
 
@@ -693,7 +693,7 @@ namespace DCWlanWrap
             // The receiving window must free it with CoTaskMemFree. If the post fails, it is freed
             // here.
             IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(e.description);
-            IntPtr ret = Module1.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+            IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
             if (ret == IntPtr.Zero)
             {
                 Marshal.FreeCoTaskMem(Descptr);
@@ -703,7 +703,7 @@ namespace DCWlanWrap
         private void OnDeviceServerIPFound(uint msg, DCEventArgs e)
         {
             IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(e.description);
-            IntPtr ret = Module1.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+            IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
             if (ret == IntPtr.Zero)
             {
                 Marshal.FreeCoTaskMem(Descptr);
@@ -719,7 +719,7 @@ namespace DCWlanWrap
                 // Text format sent to the window: "name : X; add : Y; is Go : True/False".
                 desc = "name : "+ peer.name + "; add : " + peer.Address.ToString() + "; is Go : " + peer.isNetworkHost;
                 IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(desc);
-                IntPtr ret = Module1.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+                IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
                 if (ret == IntPtr.Zero)
                 {
                     Marshal.FreeCoTaskMem(Descptr);

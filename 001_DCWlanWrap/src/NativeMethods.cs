@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace DCWlanWrap
 {
-    internal static class Module1
+    internal static class NativeMethods
     {
         [DllImport("user32.dll")]
         public static extern IntPtr PostMessageW(IntPtr hWnd, uint Msg, IntPtr wParam, IntPtr lParam);
