@@ -27,7 +27,7 @@ namespace DCWlanWrap
                     OnP2PDeviceDiscovered(WM_DEVICE_FOUND, e);
                     break;
                 case DCEventType.DC_EVENT_P2P_DEVICE_PROPERTY:
-                    OnDeivePropertyFound(WM_DEVICE_PROPERTY, e);
+                    OnDevicePropertyFound(WM_DEVICE_PROPERTY, e);
                     break;
                 case DCEventType.DC_EVENT_SERVER_IP:
                     OnDeviceServerIPFound(WM_DEVICE_SERVERIP, e);

@@ -25,7 +25,7 @@ namespace DCWlanWrap
         /// makes Connect return false without calling the P2P interface.
         /// </summary>
         private const int CONNECT_METHOD_USETHISPIN = 2;
-        private const int CONNECT_METHOD_USETHIERPIN = 3;
+        private const int CONNECT_METHOD_USETHEIRPIN = 3;
         private const int CONNECT_METHOD_PBC = 4;
 
         private DCWlanVInterface    _wlanInterface;
@@ -251,7 +251,7 @@ namespace DCWlanWrap
 
         /// <summary>
         /// Returns true only when the P2P call returned without a DCException. A null PIN with
-        /// CONNECT_METHOD_USETHIERPIN, or an unknown method, also returns false.
+        /// CONNECT_METHOD_USETHEIRPIN, or an unknown method, also returns false.
         /// </summary>
         public bool Connect(DCP2PDevice device, string pin, int method)
         {
@@ -265,7 +265,7 @@ namespace DCWlanWrap
                         _p2pInf.ConnectPeer(device);
                         bRet = true;
                     }
-                    else if (method == CONNECT_METHOD_USETHIERPIN)
+                    else if (method == CONNECT_METHOD_USETHEIRPIN)
                     {
                         if (pin != null)
                         {
@@ -388,7 +388,7 @@ namespace DCWlanWrap
         /// </summary>
         public bool SaveHostProfile(DCHostProfile profile)
         {
-            bool bSatus = true;
+            bool bStatus = true;
             if (_wlanInterface != null && profile != null)
             {
                 try
@@ -408,9 +408,9 @@ namespace DCWlanWrap
                 catch (Exception ex)
                 {
                     Trace.WriteLine("Failed to create profile:" + ex.Message);
-                    bSatus = false;
+                    bStatus = false;
                 }
-                return bSatus;
+                return bStatus;
             }
             return false;
         }
@@ -543,7 +543,7 @@ namespace DCWlanWrap
             }
             else if (r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_MACHINEADDRESSPIN || r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_PINCODE || r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_PINCODEDISPLAY || r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_REGISTRAR)
             {
-                localConnMethod = CONNECT_METHOD_USETHIERPIN;
+                localConnMethod = CONNECT_METHOD_USETHEIRPIN;
             }
             else if (r.connMethod == DCP2PDevicePasswordType.DC_P2P_PW_X_PBC)
             {
@@ -687,26 +687,26 @@ namespace DCWlanWrap
             _hostInterface.ReconfigHostServices(profile, DCHostServiceType.DC_HOST_SERV_DHCP);
         }
 
-        private void OnDeivePropertyFound(uint msg, DCEventArgs e)
+        private void OnDevicePropertyFound(uint msg, DCEventArgs e)
         {
             // The ANSI copy is allocated in COM task memory and its pointer is passed as wParam.
             // The receiving window must free it with CoTaskMemFree. If the post fails, it is freed
             // here.
-            IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(e.description);
-            IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+            IntPtr descPtr = Marshal.StringToCoTaskMemAnsi(e.description);
+            IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, descPtr, IntPtr.Zero);
             if (ret == IntPtr.Zero)
             {
-                Marshal.FreeCoTaskMem(Descptr);
+                Marshal.FreeCoTaskMem(descPtr);
             }
         }
 
         private void OnDeviceServerIPFound(uint msg, DCEventArgs e)
         {
-            IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(e.description);
-            IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+            IntPtr descPtr = Marshal.StringToCoTaskMemAnsi(e.description);
+            IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, descPtr, IntPtr.Zero);
             if (ret == IntPtr.Zero)
             {
-                Marshal.FreeCoTaskMem(Descptr);
+                Marshal.FreeCoTaskMem(descPtr);
             }
         }
 
@@ -718,11 +718,11 @@ namespace DCWlanWrap
             {
                 // Text format sent to the window: "name : X; add : Y; is Go : True/False".
                 desc = "name : "+ peer.name + "; add : " + peer.Address.ToString() + "; is Go : " + peer.isNetworkHost;
-                IntPtr Descptr = Marshal.StringToCoTaskMemAnsi(desc);
-                IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, Descptr, IntPtr.Zero);
+                IntPtr descPtr = Marshal.StringToCoTaskMemAnsi(desc);
+                IntPtr ret = NativeMethods.PostMessageW(_hwnd, msg, descPtr, IntPtr.Zero);
                 if (ret == IntPtr.Zero)
                 {
-                    Marshal.FreeCoTaskMem(Descptr);
+                    Marshal.FreeCoTaskMem(descPtr);
                 }
             }
         }
@@ -753,12 +753,12 @@ namespace DCWlanWrap
 
         #region Event Handling
 
-        protected void raise_P2PEventHandler(object value0, DCEventArgs value1)
+        protected void raise_P2PEventHandler(object sender, DCEventArgs e)
         {
-            DCEventHandler e = this.P2PEventHandler;
-            if (e != null)
+            DCEventHandler handler = this.P2PEventHandler;
+            if (handler != null)
             {
-                e(value0,value1);
+                handler(sender,e);
             }
         }
         #endregion
