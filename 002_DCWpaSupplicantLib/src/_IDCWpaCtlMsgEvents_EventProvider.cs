@@ -18,9 +18,9 @@ namespace DCWpaSupplicantLib {
             // Runs on the first subscription only. It also creates the sink list, so the list and
             // the connection point are both null until then.
             IConnectionPoint pCP = null;
-            Guid _IDCWpaCtlMsgEvents_Guid = new Guid(new byte[] { 149, 200, 57, 210, 21, 32, 182, 65, 149, 201, 85, 213, 190, 240, 16, 113 });
+            Guid _IDCWpaCtlMsgEvents_Guid = typeof(_IDCWpaCtlMsgEvents).GUID;
             m_ConnectionPointContainer.FindConnectionPoint(ref _IDCWpaCtlMsgEvents_Guid, out pCP);           
-            m_ConnectionPoint = ((IConnectionPoint)(pCP));
+            m_ConnectionPoint = pCP;
             m_aEventSinkHelpers = new ArrayList();
         }
         
@@ -57,8 +57,8 @@ namespace DCWpaSupplicantLib {
                     int cnt = m_aEventSinkHelpers.Count;
                     for (int index = 0; (index < cnt); index = (index + 1)) {
                         _IDCWpaCtlMsgEvents_SinkHelper eventSinkHelper = ((_IDCWpaCtlMsgEvents_SinkHelper)(m_aEventSinkHelpers[index]));
-                        if ((((eventSinkHelper.m_WpaCtlEventDelegate != null) 
-                                    && eventSinkHelper.m_WpaCtlEventDelegate.Equals(eventHandler)) == true)) {
+                        if (((eventSinkHelper.m_WpaCtlEventDelegate != null) 
+                                    && eventSinkHelper.m_WpaCtlEventDelegate.Equals(eventHandler))) {
                             m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
                             // cnt is the count before RemoveAt, so 1 means the list is now empty.
@@ -110,8 +110,8 @@ namespace DCWpaSupplicantLib {
                     int cnt = m_aEventSinkHelpers.Count;
                     for (int index = 0; (index < cnt); index = (index + 1)) {
                         _IDCWpaCtlMsgEvents_SinkHelper eventSinkHelper = ((_IDCWpaCtlMsgEvents_SinkHelper)(m_aEventSinkHelpers[index]));
-                        if ((((eventSinkHelper.m_WpaTraceEventDelegate != null) 
-                                    && eventSinkHelper.m_WpaTraceEventDelegate.Equals(eventHandler)) == true)) {
+                        if (((eventSinkHelper.m_WpaTraceEventDelegate != null) 
+                                    && eventSinkHelper.m_WpaTraceEventDelegate.Equals(eventHandler))) {
                             m_aEventSinkHelpers.RemoveAt(index);
                             m_ConnectionPoint.Unadvise(eventSinkHelper.m_dwCookie);
                             if ((cnt == 1)) {
